@@ -39,9 +39,9 @@ namespace RALLATO.ALRARIX.Uploader {
 
                 // The first pass sends files left from earlier runs. The exporter then writes new
                 // files, and the second pass sends those.
-                ProcessCSVfiles().Wait();
+                ProcessCSVfiles().GetAwaiter().GetResult();
                 RunExporter();
-                ProcessCSVfiles().Wait();
+                ProcessCSVfiles().GetAwaiter().GetResult();
                 AllDone(0);
                 
             } catch (InvalidCSVException ice) {
