@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using RALLATO.ALRARIX.Config.Properties;
 using RALLATO.ALRARIX.Model;
-using RALLATO.ALRARIX.Model.EdgeDealer;
+using static RALLATO.ALRARIX.Model.EdgeDealer;
 
 namespace RALLATO.ALRARIX.Config
 {
