@@ -154,7 +154,7 @@ namespace RALLATO.Edge.Model
         public EMailTarget Sender
         {
             get { return MM.From == null ? null : new EMailTarget(MM.From.DisplayName, MM.From.Address); }
-            set { MM.From = value.MailAddress; }
+            set { MM.From = value == null ? null : value.MailAddress; }
         }
         public String Subject
         {
@@ -374,6 +374,7 @@ namespace RALLATO.Edge.Model
         public class ErrorDetails
         {
 
+            public ErrorDetails() { Init(); }
             public ErrorDetails(String ErrorMessage) { Init(); this.ErrorMessage = ErrorMessage; }
             public ErrorDetails(Exception Exception) { Init(); this.ErrorMessage = Exception.Message; }
             private void Init() { DT = DateTime.UtcNow; }
@@ -443,8 +444,13 @@ namespace RALLATO.Edge.Model
                 throw new ErrorSendingEMail(new Exception("There are no recipients defined for the message"));
             }
             MailMessage outgoingMessage = new MailMessage();
-            // A new MailMessage has no From unless the mail settings in configuration supply one;
-            // either source passes this check.
+            // A new MailMessage has no From unless the mail settings in configuration supply one
+            // (Mono's MailMessage leaves that to the caller); either source passes this check.
+            var smtpSettings = ConfigurationManager.GetSection("system.net/mailSettings/smtp") as System.Net.Configuration.SmtpSection;
+            if (outgoingMessage.From == null && smtpSettings != null && !String.IsNullOrEmpty(smtpSettings.From))
+            {
+                outgoingMessage.From = new MailAddress(smtpSettings.From);
+            }
             if ((Sender == null) && (outgoingMessage.From == null))
             {
                 throw new ErrorSendingEMail(new Exception("The sender of the message must be defined"));
@@ -456,9 +462,11 @@ namespace RALLATO.Edge.Model
             outgoingMessage.Subject = Subject;
             outgoingMessage.Body = Body;
             outgoingMessage.IsBodyHtml = IsHTML;
-            // Sender overrides any configured default; if Sender is null but a configured From
-            // exists, this line throws NullReferenceException.
-            outgoingMessage.From = Sender.MailAddress;
+            // Sender overrides any configured default.
+            if (Sender != null)
+            {
+                outgoingMessage.From = Sender.MailAddress;
+            }
             return outgoingMessage;
         }
         #endregion utility functions
