@@ -172,7 +172,9 @@ namespace RALLATO.Tests
 
         public static ToolStripMenuItem Menu(Form form, string name)
         {
-            return (ToolStripMenuItem)form.MainMenuStrip.Items.Find(name, true).Single();
+            return form.MainMenuStrip.Items.Cast<ToolStripMenuItem>()
+                .SelectMany(top => top.DropDownItems.OfType<ToolStripMenuItem>().Concat(new[] { top }))
+                .Single(item => item.Name == name);
         }
 
         /// <summary>
@@ -186,7 +188,7 @@ namespace RALLATO.Tests
     }
 
     /// <summary>
-    /// While it lives, hands each window that opens over the others to the handler once, and
+    /// While it lives, hands each window that opens to the handler once, and
     /// keeps what message boxes said.
     /// </summary>
     sealed class Dialogs : IDisposable
@@ -195,9 +197,9 @@ namespace RALLATO.Tests
         readonly HashSet<Form> seen = new HashSet<Form>();
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 
-        public Dialogs(Form owner, Action<Form> handle)
+        public Dialogs(Action<Form> handle)
         {
-            seen.Add(owner);
+            seen.UnionWith(Application.OpenForms.Cast<Form>());
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
