@@ -9,6 +9,7 @@ namespace RALLATO.ALRARIX.Config
         public Mapping()
         {
             InitializeComponent();
+            StoreShowroomMap.ParseTypedText(ConvertValues);
         }
         /// <summary>
         /// Values are added by position, so the array order must match the column order in the

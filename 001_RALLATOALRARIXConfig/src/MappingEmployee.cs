@@ -9,6 +9,7 @@ namespace RALLATO.ALRARIX.Config
         public MappingEmployee()
         {
             InitializeComponent();
+            EmployeeMap.ParseTypedText(ParseCellType);
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
         public int MappedEmployeeCount
