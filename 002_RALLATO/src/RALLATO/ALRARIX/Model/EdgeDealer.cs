@@ -129,8 +129,9 @@ namespace RALLATO.ALRARIX.Model
                 //Create dynamo DB context for saving the dealer item
                 DynamoDBContext dbContext = new DynamoDBContext(db);
                 // APIkey is the table's hash key, so it must be set before saving; the save writes
-                // the whole item under that key.
-                await dbContext.SaveAsync(this);
+                // the whole item under that key. It finishes off the caller's thread, so a caller
+                // may block on the returned task (Main's refresh waits on it on the UI thread).
+                await dbContext.SaveAsync(this).ConfigureAwait(false);
             }
         }
 
