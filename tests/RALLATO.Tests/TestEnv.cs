@@ -210,7 +210,8 @@ namespace RALLATO.Tests
                         {
                             Messages.Add(Ui.MessageOf(f));
                         }
-                        handle(f);
+                        // Once this tick has returned, so that the handler may open further windows
+                        f.BeginInvoke(handle, f);
                     }
                 }
             };
