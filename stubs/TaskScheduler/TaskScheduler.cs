@@ -15,7 +15,7 @@ using Newtonsoft.Json;
 namespace Microsoft.Win32.TaskScheduler
 {
     public enum TaskRunLevel { LUA, Highest }
-    public enum TaskCreation { Create = 2, Update = 4, CreateOrUpdate = 6 }
+    public enum TaskCreation { CreateOrUpdate = 6 }
     public enum TaskLogonType { None, Password, S4U, InteractiveToken }
 
     public sealed class TaskService : IDisposable
@@ -76,10 +76,6 @@ namespace Microsoft.Win32.TaskScheduler
         public Task RegisterTaskDefinition(string path, TaskDefinition definition, TaskCreation createType, string userId, string password, TaskLogonType logonType, string sddl)
         {
             string file = Path.Combine(this.path, path + ".json");
-            if (createType == TaskCreation.Create && File.Exists(file) || createType == TaskCreation.Update && !File.Exists(file))
-            {
-                throw new InvalidOperationException("The task " + path + (File.Exists(file) ? " already exists" : " does not exist"));
-            }
             definition.Principal.UserId = userId;
             definition.Principal.LogonType = logonType;
             File.WriteAllText(file, JsonConvert.SerializeObject(definition, TaskService.Json));

@@ -126,16 +126,18 @@ namespace RALLATO.ALRARIX.Detect
             ExportDir = settings == null ? null : settings.OutputFolderSetting;
             HasExportDir = ExportDir != null && Directory.Exists(ExportDir);
 
-            HasAPIcreds = !String.IsNullOrEmpty(APIkey) && !String.IsNullOrEmpty(APIsecret);
+            string key = APIkey;
+            string secret = APIsecret;
+            HasAPIcreds = !String.IsNullOrEmpty(key) && !String.IsNullOrEmpty(secret);
             if (!HasAPIcreds)
             {
                 DealerInfo = null;
             }
-            else if (DealerInfo == null || DealerInfo.APIkey != APIkey)
+            else if (DealerInfo == null || DealerInfo.APIkey != key)
             {
-                DealerInfo = LoadDealer(APIkey, APIsecret);
+                DealerInfo = LoadDealer(key, secret);
             }
-            HasAPIcredsChecked = DealerInfo != null && DealerInfo.APIsecret == APIsecret;
+            HasAPIcredsChecked = DealerInfo != null && DealerInfo.APIsecret == secret;
 
             using (TaskService ts = new TaskService())
             {
