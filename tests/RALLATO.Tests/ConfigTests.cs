@@ -355,7 +355,7 @@ namespace RALLATO.Tests
                     Assert.Empty(SetupTask(m));
                     Ui.Until(() => Row(m, "sTaskUpload") == Color.Green);
                     Assert.True(Ui.Menu(m, "manuallyExecuteScheduledTaskToolStripMenuItem").Enabled);
-                    string stored = File.ReadAllText(Path.Combine(TestEnv.Root, "tasks", "RALLATO", "Auto Upload to RALLATO.json"));
+                    string stored = File.ReadAllText(Path.Combine(TestEnv.Tasks, "RALLATO", "Auto Upload to RALLATO.json"));
                     Assert.Contains(uploader, stored);
                     Assert.DoesNotContain("task password", stored);
                 }
@@ -380,7 +380,7 @@ namespace RALLATO.Tests
                     Ui.Until(() => Ui.Menu(m, "manuallyExecuteScheduledTaskToolStripMenuItem").Enabled);
 
                     // Deleted from the scheduler after the window's last refresh
-                    string task = Path.Combine(TestEnv.Root, "tasks", "RALLATO", "Auto Upload to RALLATO.json");
+                    string task = Path.Combine(TestEnv.Tasks, "RALLATO", "Auto Upload to RALLATO.json");
                     string definition = File.ReadAllText(task);
                     File.Delete(task);
                     Assert.Equal(new[] { "Problem Starting Task: Unable to start the task manually:\nThe scheduled task was not found" }, Execute(m));

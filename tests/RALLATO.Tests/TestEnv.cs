@@ -15,8 +15,8 @@ using Xunit;
 namespace RALLATO.Tests
 {
     /// <summary>
-    /// Points the registry and the task store at temp folders before anything reads them, and
-    /// holds what the tests share: the AWS stand-in's endpoint, The Edge stand-in and the program
+    /// Holds what the tests share: the temp registry and task store that tests/run points the
+    /// process at before it starts, the AWS stand-in's endpoint, The Edge stand-in and the program
     /// folders.
     /// </summary>
     static class TestEnv
@@ -24,11 +24,13 @@ namespace RALLATO.Tests
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "RALLATO.Tests." + Guid.NewGuid().ToString("N"));
         public static readonly string Bin = Path.GetDirectoryName(typeof(TestEnv).Assembly.Location);
         public static readonly string Repo = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", ".."));
+        public static readonly string Tasks = Environment.GetEnvironmentVariable("TASK_SCHEDULER_STORE");
 
         static TestEnv()
         {
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-            Environment.SetEnvironmentVariable("TASK_SCHEDULER_STORE", Path.Combine(Root, "tasks"));
+            // Mono reads MONO_REGISTRY_PATH once, at the process's first registry call
+            Assert.False(String.IsNullOrEmpty(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH")), "MONO_REGISTRY_PATH must name a temp folder (tests/run)");
+            Assert.False(String.IsNullOrEmpty(Tasks), "TASK_SCHEDULER_STORE must name a temp folder (tests/run)");
             Assert.False(String.IsNullOrEmpty(Endpoint), "AWS_ENDPOINT_URL must name the AWS stand-in (stubs/aws/standin.py)");
         }
 
@@ -44,9 +46,9 @@ namespace RALLATO.Tests
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\RALLATO", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\The Edge", false);
-            if (Directory.Exists(Path.Combine(Root, "tasks")))
+            if (Directory.Exists(Tasks))
             {
-                Directory.Delete(Path.Combine(Root, "tasks"), true);
+                Directory.Delete(Tasks, true);
             }
         }
 
