@@ -122,7 +122,15 @@ namespace RALLATO.ALRARIX.Config
                         MessageBox.Show(String.Format("The {0} entered must be numeric",
                                                       dgv.Columns[e.ColumnIndex].HeaderText),
                                         "Invalid value");
-                        dgv.Rows.RemoveAt(e.RowIndex);
+                        // No row can be removed while its edit is committed, so it goes once that
+                        // is over; the row for new records can't be removed at all.
+                        dgv.BeginInvoke((Action)(() =>
+                        {
+                            if (!dgv.Rows[e.RowIndex].IsNewRow)
+                            {
+                                dgv.Rows.RemoveAt(e.RowIndex);
+                            }
+                        }));
                     }
                     break;
                 default:
