@@ -254,9 +254,17 @@ namespace RALLATO.ALRARIX.Config
             {
                 string RALLATOEdgeTroubleShootingTopic = "arn:aws:sns:us-east-1:YOUR_AWS_ACCOUNT_ID:EdgeTroubleshooting";
                 // The message body is whatever Detector.ToString returns.
-                var Response = await sns.PublishAsync(RALLATOEdgeTroubleShootingTopic, TRAXed.ToString());
+                Amazon.SimpleNotificationService.Model.PublishResponse Response = null;
+                try
+                {
+                    Response = await sns.PublishAsync(RALLATOEdgeTroubleShootingTopic, TRAXed.ToString());
+                }
+                catch (Exception)
+                {
+                    // A request that fails to reach RALLATO is offered a retry like a rejected one.
+                }
                 // Only HTTP 200 counts as sent. Any other status offers a retry.
-                if (Response.HttpStatusCode == HttpStatusCode.OK)
+                if (Response != null && Response.HttpStatusCode == HttpStatusCode.OK)
                 {
                     MessageBox.Show("Successfully sent troubleshooting information to RALLATO", "Information Sent...", MessageBoxButtons.OK,
                                     MessageBoxIcon.Information);
@@ -294,7 +302,7 @@ namespace RALLATO.ALRARIX.Config
         private void manualConfig_Click(object sender, EventArgs e)
         {
             openEdgeSettingsFile.FileName = TRAXed.PathEdgeExportConfigFile;
-            if (openEdgeSettingsFile.FileName != "")
+            if (openEdgeSettingsFile.FileName == "")
             {
                 openEdgeSettingsFile.FileName = TRAXed.PathEdgeConfigDir;
             }
@@ -331,10 +339,10 @@ namespace RALLATO.ALRARIX.Config
                         {
                             case SCHED_S_TASK_RUNNING:
                                 // Truncates to the hour, then adds 1 h 5 min. At 14:37 this gives
-                                // 15:05.
+                                // 3:05 PM.
                                 MessageBox.Show("The scheduled task was started, the data should be available on RALLATO around " +
                                                 // Since the task only runs at the beginning of the hour, take the current date, add one hour and get just the time then add 5...
-                                                (new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, 0, 0).AddHours(1).AddMinutes(5)).ToString("H:mm tt"), 
+                                                (new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, 0, 0).AddHours(1).AddMinutes(5)).ToString("h:mm tt"), 
                                                 "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 break;
                             case SCHED_E_ALREADY_RUNNING:

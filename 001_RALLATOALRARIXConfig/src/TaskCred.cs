@@ -28,11 +28,12 @@ namespace RALLATO.ALRARIX.Config
             this.Close();
         }
         /// <summary>
-        /// Wired to KeyUp on both text boxes, so Enter in either one finishes the dialog.
+        /// Wired to KeyUp on both text boxes, so Enter in either one finishes the dialog once Done
+        /// is enabled.
         /// </summary>
         private void CheckForEnter(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && bDone.Enabled)
             {
                 bDone_Click(sender, e);
             }

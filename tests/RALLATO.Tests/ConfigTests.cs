@@ -313,6 +313,10 @@ namespace RALLATO.Tests
                 {
                     TaskCred tc = (TaskCred)f;
                     Assert.False(Ui.Find<Button>(tc, "bDone").Enabled);
+                    // Enter in the user name box leaves the dialog open while there is no password
+                    typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(tc.Username, new object[] { new KeyEventArgs(Keys.Return) });
+                    Assert.Equal(DialogResult.None, tc.DialogResult);
                     tc.Password.Text = "task password";
                     Assert.True(Ui.Find<Button>(tc, "bDone").Enabled);
                     Ui.Find<Button>(tc, "bDone").PerformClick();
@@ -416,15 +420,34 @@ namespace RALLATO.Tests
                 {
                     m.Show();
                     Ui.Until(() => Row(m, "sAPIcredsChecked") == Color.Green);
-                    using (Dialogs dialogs = new Dialogs(f => f.DialogResult = DialogResult.OK))
+                    string aws = TestEnv.Endpoint;
+                    try
                     {
-                        Ui.Menu(m, "sendTroubleshootingDataToRALLATOSupportToolStripMenuItem").PerformClick();
-                        Ui.Until(() => dialogs.Messages.Count > 0);
-                        said = dialogs.Messages;
+                        using (Dialogs dialogs = new Dialogs(f =>
+                        {
+                            // The retry reaches the server
+                            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", aws);
+                            f.DialogResult = f.Text == "Problem with Transmission..." ? DialogResult.Retry : DialogResult.OK;
+                        }))
+                        {
+                            // The first request finds no server
+                            System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                            closed.Start();
+                            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port);
+                            closed.Stop();
+                            Ui.Menu(m, "sendTroubleshootingDataToRALLATOSupportToolStripMenuItem").PerformClick();
+                            Ui.Until(() => dialogs.Messages.Count > 1);
+                            said = dialogs.Messages;
+                        }
+                    }
+                    finally
+                    {
+                        Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", aws);
                     }
                 }
             });
-            Assert.Equal(new[] { "Information Sent...: Successfully sent troubleshooting information to RALLATO" }, said);
+            Assert.Equal(new[] { "Problem with Transmission...: There was a problem transmitting the troubleshooting information to RALLATO.",
+                                 "Information Sent...: Successfully sent troubleshooting information to RALLATO" }, said);
 
             using (AmazonSQSClient sqs = new AmazonSQSClient("a", "b", Amazon.RegionEndpoint.USEast1))
             {

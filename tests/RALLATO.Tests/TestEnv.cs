@@ -191,13 +191,14 @@ namespace RALLATO.Tests
 
     /// <summary>
     /// While it lives, hands each window that opens to the handler once, and
-    /// keeps what message boxes said.
+    /// keeps what message boxes said; a handler's failure is thrown when it ends.
     /// </summary>
     sealed class Dialogs : IDisposable
     {
         public readonly List<string> Messages = new List<string>();
         readonly HashSet<Form> seen = new HashSet<Form>();
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+        Exception failed;
 
         public Dialogs(Action<Form> handle)
         {
@@ -213,7 +214,17 @@ namespace RALLATO.Tests
                             Messages.Add(Ui.MessageOf(f));
                         }
                         // Once this tick has returned, so that the handler may open further windows
-                        f.BeginInvoke(handle, f);
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                handle(f);
+                            }
+                            catch (Exception ex)
+                            {
+                                failed = failed ?? ex;
+                            }
+                        }));
                     }
                 }
             };
@@ -223,6 +234,10 @@ namespace RALLATO.Tests
         public void Dispose()
         {
             timer.Dispose();
+            if (failed != null)
+            {
+                ExceptionDispatchInfo.Capture(failed).Throw();
+            }
         }
     }
 }
