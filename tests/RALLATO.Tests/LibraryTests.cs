@@ -120,6 +120,36 @@ namespace RALLATO.Tests
                 {
                     Assert.Throws<DealerEMail.AlreadySentException>(() => again.SendEMail());
                 }
+                // Text that differs only in a non-ASCII character is another e-mail
+                using (DealerEMail other = NewMail(body + " é"))
+                using (DealerEMail accented = NewMail(body + " ü"))
+                {
+                    other.SendEMail();
+                    accented.SendEMail();
+                }
+            }
+        }
+
+        [Fact]
+        public void AnExpiredCopyIsSentAgainAndThenBlocksRepeats()
+        {
+            string body = "Expired " + Guid.NewGuid();
+            using (MailSink sink = new MailSink())
+            {
+                using (DealerEMail mail = NewMail(body))
+                {
+                    mail.SetExpirationDays(-1);
+                    mail.SendEMail();
+                }
+                using (DealerEMail again = NewMail(body))
+                {
+                    again.SendEMail();
+                    Assert.True(Stored(again.MD5).DTexpires > DateTime.UtcNow);
+                }
+                using (DealerEMail third = NewMail(body))
+                {
+                    Assert.Throws<DealerEMail.AlreadySentException>(() => third.SendEMail());
+                }
             }
         }
 

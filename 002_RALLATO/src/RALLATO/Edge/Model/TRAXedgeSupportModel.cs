@@ -196,6 +196,8 @@ namespace RALLATO.Edge.Model
                         && (ExistingRecord.DTexpires.Value.ToUniversalTime() < DateTime.UtcNow))
                     {
                         ctx.Delete(ExistingRecord);
+                        ExistingRecord.Dispose();
+                        ExistingRecord = null;
                     }
                     else if (!ExistingRecord.DTsent.HasValue)
                     {
@@ -250,6 +252,14 @@ namespace RALLATO.Edge.Model
                 // MarkFailed or SaveRecord is called.
                 this.ErrorHistory.Add(new ErrorDetails(ex));
                 throw new ErrorSendingEMail(ex);
+            }
+            finally
+            {
+                // The stored copy opened its own DynamoDB client when it was loaded.
+                if (ExistingRecord != null)
+                {
+                    ExistingRecord.Dispose();
+                }
             }
 
         }
@@ -415,9 +425,7 @@ namespace RALLATO.Edge.Model
         {
             // step 1, calculate MD5 hash from input
             MD5 md5 = System.Security.Cryptography.MD5.Create();
-            // ASCII turns every non-ASCII character into the same byte, so texts differing only in
-            // such characters give the same hash.
-            byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
+            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(input);
             byte[] hash = md5.ComputeHash(inputBytes);
 
             // step 2, convert byte array to hex string
