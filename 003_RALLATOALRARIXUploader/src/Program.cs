@@ -100,8 +100,10 @@ namespace RALLATO.ALRARIX.Uploader {
                     RPGtransaction.cTransferGuid = Guid.NewGuid();
                     
                     using (StreamReader curCSV = new System.IO.StreamReader(CSVfile)) {
-                        // verify columns
-                        String[] header = curCSV.ReadLine().Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        // verify columns; an empty file holds no sales, so it has none to verify
+                        // and is deleted below like a sent one.
+                        bool emptyFile = curCSV.EndOfStream;
+                        String[] header = (curCSV.ReadLine() ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         try {
                             // Column positions are static and are reassigned for each file, so
                             // files may order their columns differently. They must be set before
@@ -113,8 +115,8 @@ namespace RALLATO.ALRARIX.Uploader {
                             RPGrecord.cSaleNumber = Array.IndexOf(header, "SaleNumber");
                             RPGrecord.cLineNumber = Array.IndexOf(header, "LineNumber");
                             RPGrecord.cItemType = Array.IndexOf(header, "ItemType");
-                            if (RPGrecord.cDate < 0 || RPGrecord.cStore < 0 || RPGrecord.cAssociate < 0 || RPGrecord.cAmount < 0
-                                || RPGrecord.cSaleNumber < 0 || RPGrecord.cLineNumber < 0 || RPGrecord.cItemType < 0) {
+                            if (!emptyFile && (RPGrecord.cDate < 0 || RPGrecord.cStore < 0 || RPGrecord.cAssociate < 0 || RPGrecord.cAmount < 0
+                                || RPGrecord.cSaleNumber < 0 || RPGrecord.cLineNumber < 0 || RPGrecord.cItemType < 0)) {
                                 throw new InvalidCSVException(CSVfile);
                             }
                         } catch {

@@ -35,6 +35,7 @@ namespace RALLATO.Tests
             File.WriteAllLines(Path.Combine(d.ExportDir, "day2.csv"), new[] {
                 "ItemType, SaleNumber, LineNumber, Amount, Associate, Store, Date",
                 "R,000000448450,1,-19.99,22222,1001,09/16/2015" });
+            File.WriteAllText(Path.Combine(d.ExportDir, "day0.csv"), "");
 
             Assert.Equal(0, TestEnv.RunExe(Uploader, ""));
 
