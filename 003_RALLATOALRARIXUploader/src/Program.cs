@@ -146,11 +146,11 @@ namespace RALLATO.ALRARIX.Uploader {
                         int uploadCount = 0;
                         l.Info("Uploading {0:#,##0} transaction{1}", RPGtrans.Count, RPGtrans.Count == 1 ? "" : "s");
                         curPos = System.Console.CursorTop;
-                        foreach (string saleGUID in RPGtrans.Keys) {
+                        foreach (string saleNumber in RPGtrans.Keys) {
                             // Sales are sent one at a time, in key order. A non-OK status throws
                             // out of the whole run before the file is deleted. Sales already
                             // queued from that file would then be sent again on the next run.
-                            var sendMessageResponse = await sqs.SendMessageAsync(configDetection.QueueURL, RPGtrans.GetSaleJSON(saleGUID));
+                            var sendMessageResponse = await sqs.SendMessageAsync(configDetection.QueueURL, RPGtrans.GetSaleJSON(saleNumber));
                             if (sendMessageResponse.HttpStatusCode != HttpStatusCode.OK) {
                                 throw new Exception("Non-OK sending record to SQS");
                             } else {
