@@ -207,7 +207,7 @@ namespace RALLATO.ALRARIX.Config
                             // Refreshes so HasTaskUpload picks up the newly registered task.
                             bRefresh_Click(sender, e);
                         }
-                        catch (Exception tcp)
+                        catch (Exception)
                         {
                             // Error creating/updating task, Offer to try again....
                             if (MessageBox.Show("An error occurred setting up the task, check the credentials used and try again.", "Task not setup",
@@ -403,7 +403,7 @@ namespace RALLATO.ALRARIX.Config
             try
             {
                 // Read the file and check the OutputFolder property
-                string tmpOut = Detector.ReadConfigXML(file.FullName).OutputFolder;
+                _ = Detector.ReadConfigXML(file.FullName).OutputFolder;
 
                 // If the search results aren't shown yet, resize the window....
                 if (Width == gSearchResults.Left)
