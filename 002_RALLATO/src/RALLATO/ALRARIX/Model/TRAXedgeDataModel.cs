@@ -9,7 +9,7 @@ namespace RALLATO.ALRARIX.Model
     /// </summary>
     public class RPGrecord
     {
-        #region definition of the xsv file
+        #region definition of the CSV file
         // 09/15/2015,1000,12345,                                      000000448447,S,   289.99
         // 09/15/2015,1000,00000,COMPUTERS  AND PERIPHERAL EQUIPMENT,  000000448447,S,    19.99
         public static int cDate { get; set; }
@@ -23,7 +23,7 @@ namespace RALLATO.ALRARIX.Model
         public static int cItemType { get; set; }
         public static int cAmount { get; set; }
         public static int cLineNumber { get; set; }
-        #endregion definition of the xsv file
+        #endregion definition of the CSV file
 
         public DateTime Date { get; set; }
         public Int32 Store { get; set; }
@@ -48,11 +48,12 @@ namespace RALLATO.ALRARIX.Model
             // Split is on every comma, so a field value holding a comma shifts all later
             // positions; the numeric fields are trimmed before parsing, the text fields keep their
             // padding.
+            // Any missing field or unparsable number throws; nothing is caught, so one bad
+            // line stops the caller.
             var l = InputString.Split(',');
             // 09/15/2015,1000,12345,                                      000000448447,S,   289.99;
             // 09/15/2015,1000,00000,COMPUTERS  AND PERIPHERAL EQUIPMENT,  000000448447,S,    19.99;
-            RPGrecord rr=
-            new RPGrecord()
+            return new RPGrecord()
             {
                 Date = DateTime.Parse(l[cDate].Trim()),
                 Store = Int32.Parse(l[cStore].Trim()),
@@ -63,15 +64,11 @@ namespace RALLATO.ALRARIX.Model
                 LineNumber = Int32.Parse(l[cLineNumber])
 
             };
-            // Any missing field or unparsable number throws here; nothing is caught, so one bad
-            // line stops the caller.
-            return rr;
         }
         public static RPGrecord FromJSON(String JSON)
         {
             // Returns null when the JSON text is the literal null.
-            RPGrecord rr = JsonConvert.DeserializeObject<RPGrecord>(JSON);
-            return rr;
+            return JsonConvert.DeserializeObject<RPGrecord>(JSON);
         }
     }
     /// <summary>
