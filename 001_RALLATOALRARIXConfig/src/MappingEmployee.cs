@@ -24,8 +24,8 @@ namespace RALLATO.ALRARIX.Config
         private void doneSaveToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Moving the current cell to the new row commits any pending edit, running CellParsing
-            // and RowLeave, before the caller reads ToString. Column 1 is the employee ID column.
-            EmployeeMap.CurrentCell = this.EmployeeMap[1, EmployeeMap.NewRowIndex];
+            // and RowLeave, before the caller reads ToString.
+            EmployeeMap.CurrentCell = this.EmployeeMap[TRAXemployeeID.Index, EmployeeMap.NewRowIndex];
             this.Close();
         }
         /// <summary>

@@ -1,9 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Newtonsoft.Json;
-using RALLATO.ALRARIX.Config.Properties;
-using RALLATO.ALRARIX.Model;
-using static RALLATO.ALRARIX.Model.EdgeDealer;
 
 namespace RALLATO.ALRARIX.Config
 {
