@@ -44,7 +44,7 @@ namespace RALLATO.ALRARIX.Config
             this.theEdgeExportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fixChangeConfigurationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.manuallyLocateConfigurationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.rallaToToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.rallatoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aPICredentialsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.storeEmployeeMappingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.manuallyExecuteScheduledTaskToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -279,7 +279,7 @@ namespace RALLATO.ALRARIX.Config
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.configurationToolStripMenuItem,
             this.theEdgeExportToolStripMenuItem,
-            this.rallaToToolStripMenuItem,
+            this.rallatoToolStripMenuItem,
             this.helpToolStripMenuItem});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
@@ -336,15 +336,15 @@ namespace RALLATO.ALRARIX.Config
             this.manuallyLocateConfigurationToolStripMenuItem.Text = "&Manually Locate Configuration...";
             this.manuallyLocateConfigurationToolStripMenuItem.Click += new System.EventHandler(this.manualConfig_Click);
             // 
-            // rallaToToolStripMenuItem
+            // rallatoToolStripMenuItem
             // 
-            this.rallaToToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.rallatoToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.aPICredentialsToolStripMenuItem,
             this.storeEmployeeMappingToolStripMenuItem,
             this.manuallyExecuteScheduledTaskToolStripMenuItem});
-            this.rallaToToolStripMenuItem.Name = "rallaToToolStripMenuItem";
-            this.rallaToToolStripMenuItem.Size = new System.Drawing.Size(48, 20);
-            this.rallaToToolStripMenuItem.Text = "&RALLATO";
+            this.rallatoToolStripMenuItem.Name = "rallatoToolStripMenuItem";
+            this.rallatoToolStripMenuItem.Size = new System.Drawing.Size(48, 20);
+            this.rallatoToolStripMenuItem.Text = "&RALLATO";
             // 
             // aPICredentialsToolStripMenuItem
             // 
@@ -619,7 +619,7 @@ namespace RALLATO.ALRARIX.Config
         private System.Windows.Forms.ToolStripMenuItem theEdgeExportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem fixChangeConfigurationToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem manuallyLocateConfigurationToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem rallaToToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem rallatoToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem sendTroubleshootingDataToRALLATOSupportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aPICredentialsToolStripMenuItem;
